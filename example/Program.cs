@@ -90,10 +90,11 @@ public static class Program {
 			if (text != null && Changed (text, text.text))
 				output.WriteLine (o.name + ": " + text.text);
 			AudioSource sound = o.GetComponent<AudioSource> ();
-			if (sound != null && played.GetValueOrDefault (sound) < sound.plays)
-				output.WriteLine (o.name + " plays");
-			if (sound != null)
+			if (sound != null) {
+				if (played.GetValueOrDefault (sound) < sound.plays)
+					output.WriteLine (o.name + " plays");
 				played [sound] = sound.plays;
+			}
 			StudioEventEmitter emitter = o.GetComponent<StudioEventEmitter> ();
 			if (emitter == null)
 				continue;
