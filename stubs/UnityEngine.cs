@@ -29,9 +29,7 @@ namespace UnityEngine {
 		}
 
 		public static void Reset(){
-			objects.Clear ();
-			routines.Clear ();
-			touching.Clear ();
+			Clear ();
 			pending = null;
 			Time.timeScale = 1;
 			Input.keys.Clear ();
@@ -65,10 +63,14 @@ namespace UnityEngine {
 				Load ();
 		}
 
-		static void Load(){
+		static void Clear(){
 			objects.Clear ();
 			routines.Clear ();
 			touching.Clear ();
+		}
+
+		static void Load(){
+			Clear ();
 			Application.loadedLevelName = pending;
 			pending = null;
 			scenes [Application.loadedLevelName] ();
