@@ -137,19 +137,21 @@ namespace UnityEngine {
 						now.Add ((colliders [i], colliders [j]));
 				}
 			}
-			foreach ((Collider2D a, Collider2D b) in now) {
-				if (!touching.Contains ((a, b))) {
-					SendAll (a.gameObject, "OnTriggerEnter2D", b);
-					SendAll (b.gameObject, "OnTriggerEnter2D", a);
-				}
-			}
-			foreach ((Collider2D a, Collider2D b) in touching) {
-				if (!now.Contains ((a, b))) {
-					SendAll (a.gameObject, "OnTriggerExit2D", b);
-					SendAll (b.gameObject, "OnTriggerExit2D", a);
-				}
-			}
+			Notify (now, touching, "OnTriggerEnter2D");
+			Notify (touching, now, "OnTriggerExit2D");
 			touching = now;
+		}
+
+		/// <summary>
+		/// Sends the message to both sides of each pair that is not among the others.
+		/// </summary>
+		static void Notify(HashSet<(Collider2D, Collider2D)> pairs, HashSet<(Collider2D, Collider2D)> others, string message){
+			foreach ((Collider2D a, Collider2D b) in pairs) {
+				if (!others.Contains ((a, b))) {
+					SendAll (a.gameObject, message, b);
+					SendAll (b.gameObject, message, a);
+				}
+			}
 		}
 	}
 
