@@ -4,6 +4,7 @@ public class PlayerBehaviour : MonoBehaviour {
 
 	private Game_Controller GameController;
 	private Item_Controller ItemController;
+	private Puzzle_Controller puzzle;
 
 	private bool ritualTutorial = false;
 	private bool onRitual = false;
@@ -11,11 +12,13 @@ public class PlayerBehaviour : MonoBehaviour {
 	void Start () {
 		GameController = GameObject.Find ("Game_Controller").GetComponent<Game_Controller> ();
 		ItemController = GameObject.Find ("Itens_Controller").GetComponent<Item_Controller> ();
+		puzzle = GameObject.Find ("Puzzle_Controller").GetComponent<Puzzle_Controller> ();
 	}
 	
 
 	void Update () {
-		if(onRitual){
+		// While the board is open a click picks a letter, even after walking back into the area.
+		if(onRitual && !puzzle.onPuzzle){
 			if(Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.E)){
 				// Each attempt to stop a ritual costs one planchette, taken before the puzzle
 				// opens.
