@@ -63,11 +63,10 @@ public class GhostBehaviour : MonoBehaviour {
 	}
 
 	void escolhe_direcao(){
-		// Range(0,4) gives 0 to 3, so the default branch is never reached.
-		int acabou = Random.Range (0, 4);
 		float distancia_x = start_position.x - transform.position.x;
 		float distancia_y = start_position.y - transform.position.y;
-		switch (acabou) {
+		// Range(0,4) gives 0 to 3, so the default branch is never reached.
+		switch (Random.Range (0, 4)) {
 		case 0:
 			// If the ghost is more than maxDistance right of its start, it is sent left. Otherwise
 			// cases 0 and 1 send it right and left.

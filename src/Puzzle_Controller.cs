@@ -68,9 +68,8 @@ public class Puzzle_Controller : MonoBehaviour {
 
 	void choose_puzzle(){
 		// Range(0,3) gives 0 to 2, so the default branch is never reached.
-		int escolhido = Random.Range (0, 3);
-		currentPuzzle = escolhido;
-		switch (escolhido) {
+		currentPuzzle = Random.Range (0, 3);
+		switch (currentPuzzle) {
 		case 0:
 			CurrentArray = letters0;
 			palavra0_vazia.SetActive(true);
