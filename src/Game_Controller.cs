@@ -37,8 +37,7 @@ public class Game_Controller : MonoBehaviour {
 	void Start () {
 		puzzle = GameObject.Find ("Puzzle_Controller").GetComponent<Puzzle_Controller> ();
 		ItemController = GameObject.Find ("Itens_Controller").GetComponent<Item_Controller> ();
-		Color col = new Color (0, 0, 0, 0);
-		blackTexture.GetComponent<SpriteRenderer> ().color = col;
+		blackTexture.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0, 0);
 
 		emitter = GetComponent<StudioEventEmitter>();
 	}
@@ -52,8 +51,7 @@ public class Game_Controller : MonoBehaviour {
 			// Alpha rises about a third per second, so the end screen appears after roughly 2.4
 			// seconds.
 			alphaFadeValue += Mathf.Clamp01 (Time.deltaTime / 3);
-			Color col = new Color (0, 0, 0, alphaFadeValue);
-			blackTexture.GetComponent<SpriteRenderer> ().color = col;
+			blackTexture.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0, alphaFadeValue);
 			if (alphaFadeValue > 0.8f) {
 				// Checked before the end screen is shown, so a click in the same frame already
 				// reloads the intro.
@@ -67,8 +65,7 @@ public class Game_Controller : MonoBehaviour {
 
 		else if(ItemController.Win){
 			alphaFadeValue += Mathf.Clamp01 (Time.deltaTime / 3);
-			Color col = new Color (0, 0, 0, alphaFadeValue);
-			blackTexture.GetComponent<SpriteRenderer> ().color = col;
+			blackTexture.GetComponent<SpriteRenderer> ().color = new Color (0, 0, 0, alphaFadeValue);
 			if(alphaFadeValue > 0.8f){
 				if(Input.GetMouseButtonDown(0)){
 					Application.LoadLevel("intro_press");
